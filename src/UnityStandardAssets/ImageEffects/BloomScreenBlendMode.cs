@@ -1,0 +1,11 @@
+using System;
+
+namespace UnityStandardAssets.ImageEffects
+{
+    [Serializable]
+    public enum BloomScreenBlendMode
+    {
+        Screen = 0,
+        Add = 1,
+    }
+}

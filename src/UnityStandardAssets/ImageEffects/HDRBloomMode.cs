@@ -1,0 +1,12 @@
+using System;
+
+namespace UnityStandardAssets.ImageEffects
+{
+    [Serializable]
+    public enum HDRBloomMode
+    {
+        Auto = 0,
+        On = 1,
+        Off = 2,
+    }
+}
