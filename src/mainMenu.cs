@@ -195,6 +195,7 @@ public class mainMenu : MonoBehaviour
             carPanel.SetActive(true);
          
             camPosInt++;
+            CarSelection(string.Empty);
         }
         else if (BtnName == "sound")
         {
