@@ -73,10 +73,12 @@ public static class Host
         }
     }
 
+    static mainMenu Menu() => GameObject.Find("Menu")?.GetComponent<mainMenu>();
+
     public static void Act(string line)
     {
         var word = line.Split(' ');
-        var menu = GameObject.Find("Menu")?.GetComponent<mainMenu>();
+        var menu = Menu();
         var car = GameObject.Find("Car");
         switch (word[0])
         {
@@ -111,7 +113,7 @@ public static class Host
 
     public static string State()
     {
-        var m = GameObject.Find("Menu")?.GetComponent<mainMenu>();
+        var m = Menu();
         if (m != null)
         {
             var panel = m.LevelSelectionPanel.transform;
