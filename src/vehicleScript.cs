@@ -34,7 +34,7 @@ public class vehicleScript : MonoBehaviour
         {
             Material mat = obj.gameObject.GetComponent<Renderer>().material;
             GetComponent<Rigidbody>().isKinematic = true;
-            StartCoroutine(matrialChanger(obj.gameObject, mat));
+            StartCoroutine(materialChanger(obj.gameObject, mat));
             Invoke("missionFail", 2f);
             if(obj.transform.parent.gameObject.GetComponent<Animator>() == null)
             return;
@@ -44,11 +44,11 @@ public class vehicleScript : MonoBehaviour
         {
             Material mat = obj.gameObject.GetComponent<Renderer>().material;
             GetComponent<Rigidbody>().isKinematic = true;
-            StartCoroutine(matrialChanger(obj.gameObject, mat));
+            StartCoroutine(materialChanger(obj.gameObject, mat));
             Invoke("missionFail", 2f);
         }
     }
-    IEnumerator matrialChanger(GameObject obj, Material mat)
+    IEnumerator materialChanger(GameObject obj, Material mat)
     {
         while (true)
         {
